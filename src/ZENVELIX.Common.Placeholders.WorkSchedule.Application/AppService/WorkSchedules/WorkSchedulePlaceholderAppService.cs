@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using Volo.Abp.Guids;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Application.Contracts.WorkSchedules;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Domain.WorkSchedules;
 

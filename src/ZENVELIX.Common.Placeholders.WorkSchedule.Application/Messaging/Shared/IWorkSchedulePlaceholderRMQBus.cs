@@ -1,0 +1,8 @@
+using MassTransit;
+
+namespace ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging.Shared
+{
+    public interface IWorkSchedulePlaceholderRMQBus : IBus
+    {
+    }
+}
