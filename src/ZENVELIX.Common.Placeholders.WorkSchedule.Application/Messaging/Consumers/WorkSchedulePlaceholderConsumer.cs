@@ -44,7 +44,7 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging.Consum
             WorkSchedulePlaceholderDto dto = context.Message.WorkSchedulePlaceholder;
 
             await _appService.UpdateAsync(dto.Id, dto);
-            await _localbus.Publish(new WorkSchedulePlaceholderCreateSubscribedEvent
+            await _localbus.Publish(new WorkSchedulePlaceholderUpdateSubscribedEvent
             {
                 WorkSchedulePlaceholder = dto
             });
