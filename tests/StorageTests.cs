@@ -1,6 +1,5 @@
 using System.Text.Json;
 using AutoMapper;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using MongoDb;
 using Volo.Abp.MultiTenancy;
@@ -12,6 +11,7 @@ using ZENVELIX.Common.Placeholders.WorkSchedule.Application;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Application.Contracts.WorkSchedules;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Domain;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Domain.WorkSchedules;
+using ZENVELIX.Common.Placeholders.WorkSchedule.Example;
 
 namespace ZENVELIX.Common.Placeholders.WorkSchedule.Tests;
 
@@ -21,13 +21,7 @@ public class StorageFixture
     {
         var mongo = new MongoServerStandIn(0);
         _ = mongo.ServeAsync();
-        var services = new ServiceCollection();
-        services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
-        {
-            ["ConnectionStrings:ZWPLMongoDb"] = $"mongodb://127.0.0.1:{mongo.Port}/storage"
-        }).Build());
-        services.AddApplication<WorkSchedulePlaceholderLibHostModule>();
-        Services = services.BuildServiceProvider();
+        Services = ExampleServices.StartAsync<WorkSchedulePlaceholderLibHostModule>($"mongodb://127.0.0.1:{mongo.Port}/storage").Result.Services;
     }
 
     public IServiceProvider Services { get; }
