@@ -1,15 +1,21 @@
 using System.Text.Json;
 using AutoMapper;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Options;
 using MongoDb;
+using Volo.Abp.Localization;
+using Volo.Abp.Localization.ExceptionHandling;
 using Volo.Abp.MultiTenancy;
+using Volo.Abp.Validation.Localization;
 using Xunit;
 using ZENVELIX.Common.Enums.Shared;
 using ZENVELIX.Common.Objects.Attendance.WorkSchedules.WorkArrangments;
 using ZENVELIX.Common.Objects.Shared;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Application;
+using ZENVELIX.Common.Placeholders.WorkSchedule.Application.Contracts;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Application.Contracts.WorkSchedules;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Domain;
+using ZENVELIX.Common.Placeholders.WorkSchedule.Domain.Shared.Localization;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Domain.WorkSchedules;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Example;
 
@@ -115,5 +121,19 @@ public class StorageTests(StorageFixture fixture) : IClassFixture<StorageFixture
 
             Assert.Equal(new[] { first.Id, second.Id }, unpublished.Select(p => p.Id).Order());
         }
+    }
+}
+
+public class ModuleTests
+{
+    [Fact]
+    public void A_host_of_the_contracts_module_gets_the_domain_shared_modules_options()
+    {
+        var services = new ServiceCollection().AddApplication<WorkSchedulePlaceholderLibApplicationContractsModule>().BuildServiceProvider();
+
+        var resource = services.GetRequiredService<IOptions<AbpLocalizationOptions>>().Value.Resources[typeof(WorkSchedulePlaceholderLibResource)];
+        Assert.Equal([typeof(AbpValidationResource)], resource.BaseResourceTypes);
+        Assert.Equal(typeof(WorkSchedulePlaceholderLibResource),
+            services.GetRequiredService<IOptions<AbpExceptionLocalizationOptions>>().Value.ErrorCodeNamespaceMappings["ZENVELIX"]);
     }
 }
