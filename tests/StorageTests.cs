@@ -119,7 +119,7 @@ public class StorageTests(StorageFixture fixture) : IClassFixture<StorageFixture
         {
             var unpublished = await _repository.GetUnpublishedWorkSchedules();
 
-            Assert.Equal(new[] { first.Id, second.Id }, unpublished.Select(p => p.Id).Order());
+            Assert.Equal(new[] { first.Id, second.Id }.Order(), unpublished.Select(p => p.Id).Order());
         }
     }
 }
