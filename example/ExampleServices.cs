@@ -1,12 +1,12 @@
+using System.Collections.Concurrent;
 using MassTransit;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Volo.Abp.Modularity;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Application.Contracts.Messaging;
-using ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging.Shared;
-using System.Collections.Concurrent;
 using ZENVELIX.Common.Placeholders.WorkSchedule.Application.Contracts.WorkSchedules;
+using ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging.Shared;
 
 namespace ZENVELIX.Common.Placeholders.WorkSchedule.Example;
 

@@ -21,16 +21,18 @@ using ZENVELIX.Common.Placeholders.WorkSchedule.Example;
 
 namespace ZENVELIX.Common.Placeholders.WorkSchedule.Tests;
 
-public class StorageFixture
+public class StorageFixture : IAsyncLifetime
 {
-    public StorageFixture()
+    public IServiceProvider Services { get; private set; }
+
+    public async Task InitializeAsync()
     {
         var mongo = new MongoServerStandIn(0);
         _ = mongo.ServeAsync();
-        Services = ExampleServices.StartAsync<WorkSchedulePlaceholderLibHostModule>($"mongodb://127.0.0.1:{mongo.Port}/storage").Result.Services;
+        Services = (await ExampleServices.StartAsync<WorkSchedulePlaceholderLibHostModule>($"mongodb://127.0.0.1:{mongo.Port}/storage")).Services;
     }
 
-    public IServiceProvider Services { get; }
+    public Task DisposeAsync() => Task.CompletedTask;
 }
 
 public class StorageTests(StorageFixture fixture) : IClassFixture<StorageFixture>
