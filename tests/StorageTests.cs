@@ -80,7 +80,7 @@ public class StorageTests(StorageFixture fixture) : IClassFixture<StorageFixture
     }
 
     [Fact]
-    public async Task UpdateAsync_replaces_the_placeholder_with_that_id()
+    public async Task UpdateAsync_replaces_the_placeholder_with_that_id_and_throws_for_an_unknown_id()
     {
         var placeholder = NewPlaceholder("Day shift");
         var other = await _appService.CreateAsync(NewPlaceholder("Night shift"));
@@ -92,6 +92,7 @@ public class StorageTests(StorageFixture fixture) : IClassFixture<StorageFixture
 
         Assert.Equal(JsonSerializer.Serialize(placeholder), JsonSerializer.Serialize(await StoredAsync(placeholder.Id)));
         Assert.Equal("Night shift", (await StoredAsync(other.Id)).WorkScheduleName["en"].Name);
+        await Assert.ThrowsAsync<ApplicationException>(() => _appService.UpdateAsync(Guid.NewGuid(), NewPlaceholder("Day shift")));
     }
 
     [Fact]

@@ -39,7 +39,7 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.MongoDB.Repositories
                 Builders<WorkSchedulePlaceholderEntity>.Filter.Where(o => o.Id == id),
                     workSchedulePlaceholder);
 
-            if (!updateResult.IsAcknowledged && updateResult.ModifiedCount <= 0)
+            if (!updateResult.IsAcknowledged || updateResult.MatchedCount <= 0)
             {
                 throw new ApplicationException();
             }
