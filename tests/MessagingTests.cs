@@ -22,6 +22,7 @@ public class MessagingFixture : IAsyncLifetime
     {
         var mongo = new MongoServerStandIn(0);
         _ = mongo.ServeAsync();
+        Environment.SetEnvironmentVariable("DOTNET_ENVIRONMENT", "Development"); // validates scopes, as a developer's run does
         ExampleServices.RabbitMqHost = "rabbitmq://localhost";
         ExampleServices.CreateQueue = $"test-create-{Guid.NewGuid():N}";
         ExampleServices.UpdateQueue = $"test-update-{Guid.NewGuid():N}";

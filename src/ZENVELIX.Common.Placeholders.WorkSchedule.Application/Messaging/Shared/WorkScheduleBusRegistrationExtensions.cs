@@ -65,16 +65,14 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging.Shared
                     {
                         ep.Durable = true;
                         ep.Lazy = true;
-                        var consumer = context.GetService<TCreateConsumer>();
-                        ep.Instance(consumer);
+                        ep.ConfigureConsumer<TCreateConsumer>(context);
                     });
 
                     busCfg.ReceiveEndpoint(updateEndpoint, ep =>
                     {
                         ep.Durable = true;
                         ep.Lazy = true;
-                        var consumer = context.GetService<TUpdateConsumer>();
-                        ep.Instance(consumer);
+                        ep.ConfigureConsumer<TUpdateConsumer>(context);
                     });
 
                 });
