@@ -11,7 +11,7 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.Domain
     {
         public Task<List<WorkSchedulePlaceholderEntity>> GetUnpublishedWorkSchedules();
         public Task<WorkSchedulePlaceholderEntity> CreateAsync(
-            WorkSchedulePlaceholderEntity workPermission
+            WorkSchedulePlaceholderEntity workSchedulePlaceholder
         );
 
         public Task<WorkSchedulePlaceholderEntity> UpdateAsync(

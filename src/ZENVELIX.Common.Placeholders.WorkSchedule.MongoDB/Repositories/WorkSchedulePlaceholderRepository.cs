@@ -25,12 +25,12 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.MongoDB.Repositories
                                     Builders<WorkSchedulePlaceholderEntity>.Filter.Eq(ws => ws.IsPublished, false));
             return collection.Find(wsFilter).ToList();
         }
-        public async Task<WorkSchedulePlaceholderEntity> CreateAsync(WorkSchedulePlaceholderEntity workPermission)
+        public async Task<WorkSchedulePlaceholderEntity> CreateAsync(WorkSchedulePlaceholderEntity workSchedulePlaceholder)
         {
             var collection = await GetCollectionAsync();
-            await collection.InsertOneAsync(workPermission);
+            await collection.InsertOneAsync(workSchedulePlaceholder);
 
-            return workPermission;
+            return workSchedulePlaceholder;
         }
         public async Task<WorkSchedulePlaceholderEntity> UpdateAsync(Guid id, WorkSchedulePlaceholderEntity workSchedulePlaceholder)
         {
