@@ -9,16 +9,16 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging
 {
     public class WorkSchedulePlaceholderEventPublisherAppService : BaseWorkSchedulePlaceholderAppService, IWorkSchedulePlaceholderEventPublisherAppService
     {
-        private readonly IWorkSchedulePlaceholderRMQBus _busControl;
+        private readonly IWorkSchedulePlaceholderRMQBus _bus;
 
         public WorkSchedulePlaceholderEventPublisherAppService(IWorkSchedulePlaceholderRMQBus bus) : base()
         {
-            _busControl = bus;
+            _bus = bus;
         }
 
         public async Task PublishCreatedWorkSchedulePlh(CreateWorkSchedulePlaceholderEto createWorkSchedulePlaceholderEto)
         {
-            await _busControl.Publish<CreateWorkSchedulePlaceholderEto>(new
+            await _bus.Publish<CreateWorkSchedulePlaceholderEto>(new
             {
                 createWorkSchedulePlaceholderEto.WorkSchedulePlaceholder
             });
@@ -26,7 +26,7 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging
 
         public async Task PublishUpdatedWorkSchedulePlh(UpdateWorkSchedulePlaceholderEto updateWorkSchedulePlaceholderEto)
         {
-            await _busControl.Publish<UpdateWorkSchedulePlaceholderEto>(new
+            await _bus.Publish<UpdateWorkSchedulePlaceholderEto>(new
             {
                 updateWorkSchedulePlaceholderEto.WorkSchedulePlaceholder
             });
