@@ -1,16 +1,17 @@
 using System.Threading.Tasks;
 using Volo.Abp.Application.Services;
+using ZENVELIX.Common.Placeholders.WorkSchedule.Application.Contracts.Messaging;
 
 namespace ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging
 {
     public interface IWorkSchedulePlaceholderEventPublisherAppService : IApplicationService
     {
         Task PublishCreatedWorkSchedulePlh(
-            ZENVELIX.Common.Placeholders.WorkSchedule.Application.Contracts.Messaging.CreateWorkSchedulePlaceholderEto createWorkSchedulePlaceholderEto
+            CreateWorkSchedulePlaceholderEto createWorkSchedulePlaceholderEto
         );
 
         Task PublishUpdatedWorkSchedulePlh(
-            ZENVELIX.Common.Placeholders.WorkSchedule.Application.Contracts.Messaging.UpdateWorkSchedulePlaceholderEto updateWorkSchedulePlaceholderEto
+            UpdateWorkSchedulePlaceholderEto updateWorkSchedulePlaceholderEto
         );
     }
 }
