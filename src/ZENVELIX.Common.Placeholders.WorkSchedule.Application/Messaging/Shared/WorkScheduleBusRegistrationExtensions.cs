@@ -26,14 +26,14 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging.Shared
                     cfg.Message<UpdateWorkSchedulePlaceholderEto>(m => m.SetEntityName(UpdateEntityName));
                     cfg.Publish<CreateWorkSchedulePlaceholderEto>(y =>
                     {
-                        y.ExchangeType = MassTransit.Transports.Fabric.ExchangeType.FanOut.ToString().ToLower();
+                        y.ExchangeType = RabbitMQ.Client.ExchangeType.Fanout;
                         y.AutoDelete = false;
                         y.Durable = true;
 
                     });
                     cfg.Publish<UpdateWorkSchedulePlaceholderEto>(y =>
                     {
-                        y.ExchangeType = MassTransit.Transports.Fabric.ExchangeType.FanOut.ToString().ToLower();
+                        y.ExchangeType = RabbitMQ.Client.ExchangeType.Fanout;
                         y.AutoDelete = false;
                         y.Durable = true;
 
