@@ -18,18 +18,12 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging
 
         public async Task PublishCreatedWorkSchedulePlh(CreateWorkSchedulePlaceholderEto createWorkSchedulePlaceholderEto)
         {
-            await _bus.Publish<CreateWorkSchedulePlaceholderEto>(new
-            {
-                createWorkSchedulePlaceholderEto.WorkSchedulePlaceholder
-            });
+            await _bus.Publish(createWorkSchedulePlaceholderEto);
         }
 
         public async Task PublishUpdatedWorkSchedulePlh(UpdateWorkSchedulePlaceholderEto updateWorkSchedulePlaceholderEto)
         {
-            await _bus.Publish<UpdateWorkSchedulePlaceholderEto>(new
-            {
-                updateWorkSchedulePlaceholderEto.WorkSchedulePlaceholder
-            });
+            await _bus.Publish(updateWorkSchedulePlaceholderEto);
 
         }
     }
