@@ -19,7 +19,7 @@ namespace ZENVELIX.Common.Placeholders.WorkSchedule.Application.Messaging.Shared
             Check.NotNull(context, nameof(context));
             context.Services.AddMassTransit<IWorkSchedulePlaceholderRMQBus>(x =>
             {
-                x.UsingRabbitMq((t, cfg) =>
+                x.UsingRabbitMq((context, cfg) =>
                 {
                     cfg.Host(rabbitMqHost);
                     cfg.Message<CreateWorkSchedulePlaceholderEto>(m => m.SetEntityName(CreateEntityName));
